@@ -7,7 +7,6 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
-using CEImage;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
