@@ -46,7 +46,7 @@ namespace CEImage
          OpenFileDialog d=new OpenFileDialog();d.Filter=s;
          if(d.ShowDialog()==DialogResult.OK)
            {
-            P.Image=mi=Image.FromFile(d.FileName);P.Width=mi.Width;P.Height=mi.Height;
+            Image o=mi;P.Image=mi=Image.FromFile(d.FileName);if(o!=null) {o.Dispose();}P.Width=mi.Width;P.Height=mi.Height;
             h=new StringBuilder(P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+d.FileName);this.Text=h.ToString();
            }
         }
@@ -55,7 +55,7 @@ namespace CEImage
          OpenFileDialog d=new OpenFileDialog();d.Filter=s;
          if(d.ShowDialog()==DialogResult.OK)
            {
-            P.Image=mi=Image.FromFile(d.FileName);P.Width=mi.Width;P.Height=mi.Height;
+            Image o=mi;P.Image=mi=Image.FromFile(d.FileName);if(o!=null) {o.Dispose();}P.Width=mi.Width;P.Height=mi.Height;
             h=new StringBuilder(P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+d.FileName);this.Text=h.ToString();
            }
         }
@@ -64,121 +64,121 @@ namespace CEImage
          if(e.Control&&e.KeyCode==Keys.O)
            {
             OpenFileDialog d=new OpenFileDialog();d.Filter=s;
-            if(d.ShowDialog()==DialogResult.OK) {P.Image=mi=Image.FromFile(d.FileName);P.Width=mi.Width;P.Height=mi.Height;h=new StringBuilder(P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+d.FileName);this.Text=h.ToString();}
+            if(d.ShowDialog()==DialogResult.OK) {Image o=mi;P.Image=mi=Image.FromFile(d.FileName);if(o!=null) {o.Dispose();}P.Width=mi.Width;P.Height=mi.Height;h=new StringBuilder(P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+d.FileName);this.Text=h.ToString();}
            }
-         if(e.Control&&e.KeyCode==Keys.Oemtilde)
+         if(e.Control&&e.KeyCode==Keys.Oemtilde&&mi!=null)
            {
             P.Width=mi.Width;P.Height=mi.Height;h=new StringBuilder(P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture));this.Text=h.ToString();
            }
-         if(e.Control&&e.KeyCode==Keys.D1)
+         if(e.Control&&e.KeyCode==Keys.D1&&mi!=null)
            {
             P.Width=(int)(mi.Width*1.2);P.Height=(int)(mi.Height*1.2);h=new StringBuilder(P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+t1);this.Text=h.ToString();
            }
-         if(e.Control&&e.KeyCode==Keys.D2)
+         if(e.Control&&e.KeyCode==Keys.D2&&mi!=null)
            {
             P.Width=(int)(mi.Width*1.4);P.Height=(int)(mi.Height*1.4);h=new StringBuilder(P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+t2);this.Text=h.ToString();
            }
-         if(e.Control&&e.KeyCode==Keys.D3)
+         if(e.Control&&e.KeyCode==Keys.D3&&mi!=null)
            {
             P.Width=(int)(mi.Width*1.6);P.Height=(int)(mi.Height*1.6);h=new StringBuilder(P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+t3);this.Text=h.ToString();
            }
-         if(e.Control&&e.KeyCode==Keys.D4)
+         if(e.Control&&e.KeyCode==Keys.D4&&mi!=null)
            {
             P.Width=(int)(mi.Width*1.8);P.Height=(int)(mi.Height*1.8);h=new StringBuilder(P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+t4);this.Text=h.ToString();
            }
-         if(e.Control&&e.KeyCode==Keys.D5)
+         if(e.Control&&e.KeyCode==Keys.D5&&mi!=null)
            {
             P.Width=(int)(mi.Width*2.0);P.Height=(int)(mi.Height*2.0);h=new StringBuilder(P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+t5);this.Text=h.ToString();
            }
-         if(e.Control&&e.KeyCode==Keys.D6)
+         if(e.Control&&e.KeyCode==Keys.D6&&mi!=null)
            {
             P.Width=(int)(mi.Width*2.2);P.Height=(int)(mi.Height*2.2);h=new StringBuilder(P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+t6);this.Text=h.ToString();
            }
-         if(e.Control&&e.KeyCode==Keys.D7)
+         if(e.Control&&e.KeyCode==Keys.D7&&mi!=null)
            {
             P.Width=(int)(mi.Width*2.4);P.Height=(int)(mi.Height*2.4);h=new StringBuilder(P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+t7);this.Text=h.ToString();
            }
-         if(e.Control&&e.KeyCode==Keys.D8)
+         if(e.Control&&e.KeyCode==Keys.D8&&mi!=null)
            {
             P.Width=(int)(mi.Width*2.6);P.Height=(int)(mi.Height*2.6);h=new StringBuilder(P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+t8);this.Text=h.ToString();
            }
-         if(e.Control&&e.KeyCode==Keys.D9)
+         if(e.Control&&e.KeyCode==Keys.D9&&mi!=null)
            {
             P.Width=(int)(mi.Width*2.8);P.Height=(int)(mi.Height*2.8);h=new StringBuilder(P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+t9);this.Text=h.ToString();
            }
-         if(e.Control&&e.KeyCode==Keys.D0)
+         if(e.Control&&e.KeyCode==Keys.D0&&mi!=null)
            {
             P.Width=(int)(mi.Width*3.0);P.Height=(int)(mi.Height*3.0);h=new StringBuilder(P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+t0);this.Text=h.ToString();
            }
-         if(e.Control&&e.KeyCode==Keys.OemMinus)
+         if(e.Control&&e.KeyCode==Keys.OemMinus&&mi!=null)
            {
             P.Width=(int)(mi.Width*3.2);P.Height=(int)(mi.Height*3.2);h=new StringBuilder(P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+t11);this.Text=h.ToString();
            }
-         if(e.Control&&e.KeyCode==Keys.Oemplus)
+         if(e.Control&&e.KeyCode==Keys.Oemplus&&mi!=null)
            {
             P.Width=(int)(mi.Width*3.4);P.Height=(int)(mi.Height*3.4);h=new StringBuilder(P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+t12);this.Text=h.ToString();
            }
-         if(e.Control&&e.KeyCode==Keys.OemOpenBrackets)
+         if(e.Control&&e.KeyCode==Keys.OemOpenBrackets&&mi!=null)
            {
             P.Width=(int)(mi.Width*3.6);P.Height=(int)(mi.Height*3.6);h=new StringBuilder(P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+t13);this.Text=h.ToString();
            }
-         if(e.Control&&e.KeyCode==Keys.OemCloseBrackets)
+         if(e.Control&&e.KeyCode==Keys.OemCloseBrackets&&mi!=null)
            {
             P.Width=(int)(mi.Width*3.8);P.Height=(int)(mi.Height*3.8);h=new StringBuilder(P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+t14);this.Text=h.ToString();
            }
-         if(e.Control&&e.KeyCode==Keys.OemPipe)
+         if(e.Control&&e.KeyCode==Keys.OemPipe&&mi!=null)
            {
             P.Width=(int)(mi.Width*4.0);P.Height=(int)(mi.Height*4.0);h=new StringBuilder(P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+t15);this.Text=h.ToString();
            }
-         if(e.Alt&&e.KeyCode==Keys.D1)
+         if(e.Alt&&e.KeyCode==Keys.D1&&mi!=null)
            {
             P.Width=(int)(mi.Width*0.1);P.Height=(int)(mi.Height*0.1);h=new StringBuilder(P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+s1);this.Text=h.ToString();
            }
-         if(e.Alt&&e.KeyCode==Keys.D2)
+         if(e.Alt&&e.KeyCode==Keys.D2&&mi!=null)
            {
             P.Width=(int)(mi.Width*0.2);P.Height=(int)(mi.Height*0.2);h=new StringBuilder(P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+s2);this.Text=h.ToString();
            }
-         if(e.Alt&&e.KeyCode==Keys.D3)
+         if(e.Alt&&e.KeyCode==Keys.D3&&mi!=null)
            {
             P.Width=(int)(mi.Width*0.3);P.Height=(int)(mi.Height*0.3);h=new StringBuilder(P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+s3);this.Text=h.ToString();
            }
-         if(e.Alt&&e.KeyCode==Keys.D4)
+         if(e.Alt&&e.KeyCode==Keys.D4&&mi!=null)
            {
             P.Width=(int)(mi.Width*0.4);P.Height=(int)(mi.Height*0.4);h=new StringBuilder(P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+s4);this.Text=h.ToString();
            }
-         if(e.Alt&&e.KeyCode==Keys.D5)
+         if(e.Alt&&e.KeyCode==Keys.D5&&mi!=null)
            {
             P.Width=(int)(mi.Width*0.5);P.Height=(int)(mi.Height*0.5);h=new StringBuilder(P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+s5);this.Text=h.ToString();
            }
-         if(e.Alt&&e.KeyCode==Keys.D6)
+         if(e.Alt&&e.KeyCode==Keys.D6&&mi!=null)
            {
             P.Width=(int)(mi.Width*0.6);P.Height=(int)(mi.Height*0.6);h=new StringBuilder(P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+s6);this.Text=h.ToString();
            }
-         if(e.Alt&&e.KeyCode==Keys.D7)
+         if(e.Alt&&e.KeyCode==Keys.D7&&mi!=null)
            {
             P.Width=(int)(mi.Width*0.7);P.Height=(int)(mi.Height*0.7);h=new StringBuilder(P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+s7);this.Text=h.ToString();
            }
-         if(e.Alt&&e.KeyCode==Keys.D8)
+         if(e.Alt&&e.KeyCode==Keys.D8&&mi!=null)
            {
             P.Width=(int)(mi.Width*0.8);P.Height=(int)(mi.Height*0.8);h=new StringBuilder(P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+s8);this.Text=h.ToString();
            }
-         if(e.Alt&&e.KeyCode==Keys.D9)
+         if(e.Alt&&e.KeyCode==Keys.D9&&mi!=null)
            {
             P.Width=(int)(mi.Width*0.9);P.Height=(int)(mi.Height*0.9);h=new StringBuilder(P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+s9);this.Text=h.ToString();
            }
-         if(e.Control&&e.KeyCode==Keys.Prior&&P.Width<mi.Width*4)
+         if(e.Control&&e.KeyCode==Keys.Prior&&mi!=null&&P.Width<mi.Width*4)
            {
             P.Width=(int)(P.Width*1.04);P.Height=(int)(P.Height*1.04);k=(double)P.Width/(double)mi.Width;h=new StringBuilder(P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+k.ToString(System.Globalization.CultureInfo.InvariantCulture));this.Text=h.ToString();
            }
-         if(e.Control&&e.KeyCode==Keys.Next&&P.Width>=mi.Width*0.1&&P.Height>=mi.Height*0.1)
+         if(e.Control&&e.KeyCode==Keys.Next&&mi!=null&&P.Width>=mi.Width*0.1&&P.Height>=mi.Height*0.1)
            {
             P.Width=(int)(P.Width*0.998);P.Height=(int)(P.Height*0.998);k=(double)P.Width/(double)mi.Width;h=new StringBuilder(P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+k.ToString(System.Globalization.CultureInfo.InvariantCulture));this.Text=h.ToString();
            }
-         if(e.Alt&&e.KeyCode==Keys.Prior&&P.Width<mi.Width*4)
+         if(e.Alt&&e.KeyCode==Keys.Prior&&mi!=null&&P.Width<mi.Width*4)
            {
             P.Width=(int)(P.Width*1.06);P.Height=(int)(P.Height*1.06);k=(double)P.Width/(double)mi.Width;h=new StringBuilder(P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+k.ToString(System.Globalization.CultureInfo.InvariantCulture));this.Text=h.ToString();
            }
-         if(e.Alt&&e.KeyCode==Keys.Next&&P.Width>=mi.Width*0.1&&P.Height>=mi.Height*0.1)
+         if(e.Alt&&e.KeyCode==Keys.Next&&mi!=null&&P.Width>=mi.Width*0.1&&P.Height>=mi.Height*0.1)
            {
             P.Width=(int)(P.Width*0.99);P.Height=(int)(P.Height*0.99);k=(double)P.Width/(double)mi.Width;h=new StringBuilder(P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+k.ToString(System.Globalization.CultureInfo.InvariantCulture));this.Text=h.ToString();
            }
@@ -231,17 +231,17 @@ namespace CEImage
          if(e.KeyCode==Keys.F7) {this.Opacity=0.7;}
          if(e.KeyCode==Keys.F8) {this.Opacity=0.8;}
          if(e.KeyCode==Keys.F9) {this.Opacity=0.9;}
-         if(e.Control&&e.KeyCode==Keys.V&&Clipboard.ContainsImage()) {P.Image=mi=Clipboard.GetImage();P.Width=mi.Width;P.Height=mi.Height;this.Text=mi.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+mi.Height.ToString(System.Globalization.CultureInfo.InvariantCulture);}
+         if(e.Control&&e.KeyCode==Keys.V&&Clipboard.ContainsImage()) {Image o=mi;P.Image=mi=Clipboard.GetImage();if(o!=null) {o.Dispose();}P.Width=mi.Width;P.Height=mi.Height;this.Text=mi.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+mi.Height.ToString(System.Globalization.CultureInfo.InvariantCulture);}
          if(e.Alt&&e.KeyCode==Keys.O&&P.Image!=null) {f2=new Form2();f2.Show();}
-         if(e.Control&&e.KeyCode==Keys.W&&P.Image!=null&&f2!=null&&f2.Location.X>=P.Location.X&&f2.Location.Y>=P.Location.Y&&f2.Location.X+f2.Size.Width-P.Location.X-6<=P.Width&&f2.Location.Y+f2.Size.Height-30-P.Location.Y<=P.Height&&(double)P.Width/(double)mi.Width>=1)
+         if(e.Control&&e.KeyCode==Keys.W&&P.Image!=null&&f2!=null&&!f2.IsDisposed&&PointToClient(f2.PointToScreen(Point.Empty)).X>=P.Location.X&&PointToClient(f2.PointToScreen(Point.Empty)).Y>=P.Location.Y&&PointToClient(f2.PointToScreen(Point.Empty)).X+f2.Size.Width-P.Location.X-7<=P.Width&&PointToClient(f2.PointToScreen(Point.Empty)).Y+f2.Size.Height-30-P.Location.Y<=P.Height&&(double)P.Width/(double)mi.Width>=1)
            {
-            bmm=new Bitmap(P.Width,P.Height);gsm=Graphics.FromImage(bmm);gsm.DrawImage(P.Image,0,0,bmm.Width,bmm.Height);gsm.Dispose();rt=new Rectangle(f2.Location.X-P.Location.X+1,f2.Location.Y-P.Location.Y,f2.Size.Width-7,f2.Size.Height-30);
+            bmm=new Bitmap(P.Width,P.Height);gsm=Graphics.FromImage(bmm);gsm.DrawImage(P.Image,0,0,bmm.Width,bmm.Height);gsm.Dispose();rt=new Rectangle(PointToClient(f2.PointToScreen(Point.Empty)).X-P.Location.X,PointToClient(f2.PointToScreen(Point.Empty)).Y-P.Location.Y,f2.Size.Width-7,f2.Size.Height-30);
             bb=bmm.Clone(rt,PixelFormat.Undefined);bt=new Bitmap((int)((double)bb.Width*(double)mi.Width/P.Width),(int)((double)bb.Height*(double)mi.Width/P.Width));gt=Graphics.FromImage(bt);gt.DrawImage(bb,0,0,bt.Width,bt.Height);gt.Dispose();
             Form3 f3=new Form3(); f3.P.Image=f3.mi=bt; f3.P.Width=bt.Width; f3.P.Height=bt.Height; f3.Show(); bmm.Dispose(); bb.Dispose(); f2.WindowState=this.WindowState=FormWindowState.Minimized;
            }
-         if(e.Alt&&e.KeyCode==Keys.W&&P.Image!=null&&f2!=null&&f2.Location.X>=P.Location.X&&f2.Location.Y>=P.Location.Y&&f2.Location.X+f2.Size.Width-P.Location.X-6<=P.Width&&f2.Location.Y+f2.Size.Height-30-P.Location.Y<=P.Height)
+         if(e.Alt&&e.KeyCode==Keys.W&&P.Image!=null&&f2!=null&&!f2.IsDisposed&&PointToClient(f2.PointToScreen(Point.Empty)).X>=P.Location.X&&PointToClient(f2.PointToScreen(Point.Empty)).Y>=P.Location.Y&&PointToClient(f2.PointToScreen(Point.Empty)).X+f2.Size.Width-P.Location.X-7<=P.Width&&PointToClient(f2.PointToScreen(Point.Empty)).Y+f2.Size.Height-30-P.Location.Y<=P.Height)
            {
-            bmm=new Bitmap(P.Width,P.Height);gsm=Graphics.FromImage(bmm);gsm.DrawImage(P.Image,0,0,bmm.Width,bmm.Height);gsm.Dispose();rt=new Rectangle(f2.Location.X-P.Location.X+1,f2.Location.Y-P.Location.Y,f2.Size.Width-7,f2.Size.Height-30);
+            bmm=new Bitmap(P.Width,P.Height);gsm=Graphics.FromImage(bmm);gsm.DrawImage(P.Image,0,0,bmm.Width,bmm.Height);gsm.Dispose();rt=new Rectangle(PointToClient(f2.PointToScreen(Point.Empty)).X-P.Location.X,PointToClient(f2.PointToScreen(Point.Empty)).Y-P.Location.Y,f2.Size.Width-7,f2.Size.Height-30);
             bb=bmm.Clone(rt,PixelFormat.Undefined);
             Form3 f3=new Form3(); f3.P.Image=f3.mi=bb;  f3.P.Width=bb.Width; f3.P.Height=bb.Height; f3.Show(); bmm.Dispose();  f2.WindowState=this.WindowState=FormWindowState.Minimized;
            }

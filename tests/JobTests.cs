@@ -192,8 +192,10 @@ namespace CEImage.Tests
         }
 
         [Fact]
-        public void WithNoImageSaveAndFrameDoNothing()
+        public void WithNoImageZoomSaveAndFrameDoNothing()
         {
+            foreach (Keys key in new[] { Keys.Control | Keys.Oemtilde, Keys.Control | Keys.D5, Keys.Alt | Keys.D5, Keys.Control | Keys.PageUp, Keys.Alt | Keys.PageDown })
+                Press(f1, key);
             Press(f1, Keys.Control | Keys.S);
             Press(f1, Keys.Alt | Keys.O);
             Assert.Equal("", f1.Text);
@@ -268,6 +270,15 @@ namespace CEImage.Tests
             Assert.NotSame(f3, shown);
             Assert.Equal("240    120", shown.Text);
             Assert.Equal(Color.SeaGreen.ToArgb(), ((Bitmap)shown.P.Image).GetPixel(0, 0).ToArgb());
+
+            // Away from the screen origin the viewer still cuts what lies under the frame.
+            f1.Location = new Point(300, 200);
+            using (Graphics g = Graphics.FromImage(f1.P.Image))
+                g.FillRectangle(Brushes.Red, 100, 50, 200, 150);
+            f2.Location += (Size)(f1.PointToScreen(new Point(210, 110)) - (Size)f2.PointToScreen(Point.Empty));
+            Press(f1, Keys.Alt | Keys.W);
+            Assert.NotSame(shown, Find<Form3>());
+            Assert.Equal(Color.Red.ToArgb(), ((Bitmap)Find<Form3>().P.Image).GetPixel(0, 0).ToArgb());
         }
 
         [Fact]
