@@ -168,19 +168,19 @@ namespace CEImage
            }
          if(e.Control&&e.KeyCode==Keys.Prior&&mi!=null&&P.Width<mi.Width*4)
            {
-            P.Width=(int)(P.Width*1.04);P.Height=(int)(P.Height*1.04);k=(double)P.Width/(double)mi.Width;h=new StringBuilder(P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+k.ToString(System.Globalization.CultureInfo.InvariantCulture));this.Text=h.ToString();
+            P.Width=(int)(P.Width*1.04);P.Height=(int)(P.Height*1.04);k=(double)P.Width/mi.Width;h=new StringBuilder(P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+k.ToString(System.Globalization.CultureInfo.InvariantCulture));this.Text=h.ToString();
            }
          if(e.Control&&e.KeyCode==Keys.Next&&mi!=null&&P.Width>=mi.Width*0.1&&P.Height>=mi.Height*0.1)
            {
-            P.Width=(int)(P.Width*0.998);P.Height=(int)(P.Height*0.998);k=(double)P.Width/(double)mi.Width;h=new StringBuilder(P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+k.ToString(System.Globalization.CultureInfo.InvariantCulture));this.Text=h.ToString();
+            P.Width=(int)(P.Width*0.998);P.Height=(int)(P.Height*0.998);k=(double)P.Width/mi.Width;h=new StringBuilder(P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+k.ToString(System.Globalization.CultureInfo.InvariantCulture));this.Text=h.ToString();
            }
          if(e.Alt&&e.KeyCode==Keys.Prior&&mi!=null&&P.Width<mi.Width*4)
            {
-            P.Width=(int)(P.Width*1.06);P.Height=(int)(P.Height*1.06);k=(double)P.Width/(double)mi.Width;h=new StringBuilder(P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+k.ToString(System.Globalization.CultureInfo.InvariantCulture));this.Text=h.ToString();
+            P.Width=(int)(P.Width*1.06);P.Height=(int)(P.Height*1.06);k=(double)P.Width/mi.Width;h=new StringBuilder(P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+k.ToString(System.Globalization.CultureInfo.InvariantCulture));this.Text=h.ToString();
            }
          if(e.Alt&&e.KeyCode==Keys.Next&&mi!=null&&P.Width>=mi.Width*0.1&&P.Height>=mi.Height*0.1)
            {
-            P.Width=(int)(P.Width*0.99);P.Height=(int)(P.Height*0.99);k=(double)P.Width/(double)mi.Width;h=new StringBuilder(P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+k.ToString(System.Globalization.CultureInfo.InvariantCulture));this.Text=h.ToString();
+            P.Width=(int)(P.Width*0.99);P.Height=(int)(P.Height*0.99);k=(double)P.Width/mi.Width;h=new StringBuilder(P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+k.ToString(System.Globalization.CultureInfo.InvariantCulture));this.Text=h.ToString();
            }
          if(e.Control&&e.KeyCode==Keys.S&&mi!=null)
            {
@@ -233,10 +233,10 @@ namespace CEImage
          if(e.KeyCode==Keys.F9) {this.Opacity=0.9;}
          if(e.Control&&e.KeyCode==Keys.V&&Clipboard.ContainsImage()) {Image o=mi;P.Image=mi=Clipboard.GetImage();if(o!=null) {o.Dispose();}P.Width=mi.Width;P.Height=mi.Height;this.Text=mi.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+mi.Height.ToString(System.Globalization.CultureInfo.InvariantCulture);}
          if(e.Alt&&e.KeyCode==Keys.O&&P.Image!=null) {f2=new Form2();f2.Show();}
-         if(e.Control&&e.KeyCode==Keys.W&&P.Image!=null&&f2!=null&&!f2.IsDisposed&&PointToClient(f2.PointToScreen(Point.Empty)).X>=P.Location.X&&PointToClient(f2.PointToScreen(Point.Empty)).Y>=P.Location.Y&&PointToClient(f2.PointToScreen(Point.Empty)).X+f2.Size.Width-P.Location.X-7<=P.Width&&PointToClient(f2.PointToScreen(Point.Empty)).Y+f2.Size.Height-30-P.Location.Y<=P.Height&&(double)P.Width/(double)mi.Width>=1)
+         if(e.Control&&e.KeyCode==Keys.W&&P.Image!=null&&f2!=null&&!f2.IsDisposed&&PointToClient(f2.PointToScreen(Point.Empty)).X>=P.Location.X&&PointToClient(f2.PointToScreen(Point.Empty)).Y>=P.Location.Y&&PointToClient(f2.PointToScreen(Point.Empty)).X+f2.Size.Width-P.Location.X-7<=P.Width&&PointToClient(f2.PointToScreen(Point.Empty)).Y+f2.Size.Height-30-P.Location.Y<=P.Height&&(double)P.Width/mi.Width>=1)
            {
             bmm=new Bitmap(P.Width,P.Height);gsm=Graphics.FromImage(bmm);gsm.DrawImage(P.Image,0,0,bmm.Width,bmm.Height);gsm.Dispose();rt=new Rectangle(PointToClient(f2.PointToScreen(Point.Empty)).X-P.Location.X,PointToClient(f2.PointToScreen(Point.Empty)).Y-P.Location.Y,f2.Size.Width-7,f2.Size.Height-30);
-            bb=bmm.Clone(rt,PixelFormat.Undefined);bt=new Bitmap((int)((double)bb.Width*(double)mi.Width/P.Width),(int)((double)bb.Height*(double)mi.Width/P.Width));gt=Graphics.FromImage(bt);gt.DrawImage(bb,0,0,bt.Width,bt.Height);gt.Dispose();
+            bb=bmm.Clone(rt,PixelFormat.Undefined);bt=new Bitmap((int)((double)bb.Width*mi.Width/P.Width),(int)((double)bb.Height*mi.Width/P.Width));gt=Graphics.FromImage(bt);gt.DrawImage(bb,0,0,bt.Width,bt.Height);gt.Dispose();
             Form3 f3=new Form3(); f3.P.Image=f3.mi=bt; f3.P.Width=bt.Width; f3.P.Height=bt.Height; f3.Show(); bmm.Dispose(); bb.Dispose(); f2.WindowState=this.WindowState=FormWindowState.Minimized;
            }
          if(e.Alt&&e.KeyCode==Keys.W&&P.Image!=null&&f2!=null&&!f2.IsDisposed&&PointToClient(f2.PointToScreen(Point.Empty)).X>=P.Location.X&&PointToClient(f2.PointToScreen(Point.Empty)).Y>=P.Location.Y&&PointToClient(f2.PointToScreen(Point.Empty)).X+f2.Size.Width-P.Location.X-7<=P.Width&&PointToClient(f2.PointToScreen(Point.Empty)).Y+f2.Size.Height-30-P.Location.Y<=P.Height)

@@ -211,7 +211,7 @@ namespace CEImage
         {
             P.Width = (int)(P.Width * factor);
             P.Height = (int)(P.Height * factor);
-            _scale = (double)P.Width / (double)mi.Width;
+            _scale = (double)P.Width / mi.Width;
             _updateTitle(_scale.ToString(CultureInfo.InvariantCulture));
         }
 
