@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.Globalization;
 using System.IO;
-using System.Text;
 using System.Windows.Forms;
 
 namespace CEImage
@@ -82,7 +81,6 @@ namespace CEImage
 
         #region fields
 
-        private StringBuilder _titleText;
         internal Image mi;
         private Bitmap _scaledBitmap;
         private Graphics _scaledGraphics;
@@ -220,8 +218,7 @@ namespace CEImage
             string title = P.Width.ToString(CultureInfo.InvariantCulture) + _separator + P.Height.ToString(CultureInfo.InvariantCulture);
             if (scaleText != null)
                 title = title + _separator + scaleText;
-            _titleText = new StringBuilder(title);
-            this.Text = _titleText.ToString();
+            this.Text = title;
         }
 
         private void _saveInAllFormats(Image image, string baseName)
