@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
-using System.Text;
 using System.Windows.Forms;
 
 namespace CEImage 
@@ -30,7 +29,6 @@ namespace CEImage
       string                c6  = Environment.GetFolderPath(Environment.SpecialFolder.Personal)+"\\CE Image\\Z.emf";
       string                c7  = Environment.GetFolderPath(Environment.SpecialFolder.Personal)+"\\CE Image\\Z.ico";
       string                c8  = Environment.GetFolderPath(Environment.SpecialFolder.Personal)+"\\CE Image\\Z.gif";
-      StringBuilder         h;
       double                k   = 1;
       Image                 mi;
       Bitmap                bm,bmm,bb,bt;
@@ -47,7 +45,7 @@ namespace CEImage
          if(d.ShowDialog()==DialogResult.OK)
            {
             Image o=mi;P.Image=mi=Image.FromFile(d.FileName);if(o!=null) {o.Dispose();}P.Width=mi.Width;P.Height=mi.Height;
-            h=new StringBuilder(P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+d.FileName);this.Text=h.ToString();
+            this.Text=P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+d.FileName;
            }
         }
       private void Form1_DoubleClick(object sender, EventArgs e)
@@ -56,7 +54,7 @@ namespace CEImage
          if(d.ShowDialog()==DialogResult.OK)
            {
             Image o=mi;P.Image=mi=Image.FromFile(d.FileName);if(o!=null) {o.Dispose();}P.Width=mi.Width;P.Height=mi.Height;
-            h=new StringBuilder(P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+d.FileName);this.Text=h.ToString();
+            this.Text=P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+d.FileName;
            }
         }
       private void Form1_KeyDown(object sender, KeyEventArgs e)
@@ -64,123 +62,123 @@ namespace CEImage
          if(e.Control&&e.KeyCode==Keys.O)
            {
             OpenFileDialog d=new OpenFileDialog();d.Filter=s;
-            if(d.ShowDialog()==DialogResult.OK) {Image o=mi;P.Image=mi=Image.FromFile(d.FileName);if(o!=null) {o.Dispose();}P.Width=mi.Width;P.Height=mi.Height;h=new StringBuilder(P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+d.FileName);this.Text=h.ToString();}
+            if(d.ShowDialog()==DialogResult.OK) {Image o=mi;P.Image=mi=Image.FromFile(d.FileName);if(o!=null) {o.Dispose();}P.Width=mi.Width;P.Height=mi.Height;this.Text=P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+d.FileName;}
            }
          if(e.Control&&e.KeyCode==Keys.Oemtilde&&mi!=null)
            {
-            P.Width=mi.Width;P.Height=mi.Height;h=new StringBuilder(P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture));this.Text=h.ToString();
+            P.Width=mi.Width;P.Height=mi.Height;this.Text=P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture);
            }
          if(e.Control&&e.KeyCode==Keys.D1&&mi!=null)
            {
-            P.Width=(int)(mi.Width*1.2);P.Height=(int)(mi.Height*1.2);h=new StringBuilder(P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+t1);this.Text=h.ToString();
+            P.Width=(int)(mi.Width*1.2);P.Height=(int)(mi.Height*1.2);this.Text=P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+t1;
            }
          if(e.Control&&e.KeyCode==Keys.D2&&mi!=null)
            {
-            P.Width=(int)(mi.Width*1.4);P.Height=(int)(mi.Height*1.4);h=new StringBuilder(P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+t2);this.Text=h.ToString();
+            P.Width=(int)(mi.Width*1.4);P.Height=(int)(mi.Height*1.4);this.Text=P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+t2;
            }
          if(e.Control&&e.KeyCode==Keys.D3&&mi!=null)
            {
-            P.Width=(int)(mi.Width*1.6);P.Height=(int)(mi.Height*1.6);h=new StringBuilder(P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+t3);this.Text=h.ToString();
+            P.Width=(int)(mi.Width*1.6);P.Height=(int)(mi.Height*1.6);this.Text=P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+t3;
            }
          if(e.Control&&e.KeyCode==Keys.D4&&mi!=null)
            {
-            P.Width=(int)(mi.Width*1.8);P.Height=(int)(mi.Height*1.8);h=new StringBuilder(P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+t4);this.Text=h.ToString();
+            P.Width=(int)(mi.Width*1.8);P.Height=(int)(mi.Height*1.8);this.Text=P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+t4;
            }
          if(e.Control&&e.KeyCode==Keys.D5&&mi!=null)
            {
-            P.Width=(int)(mi.Width*2.0);P.Height=(int)(mi.Height*2.0);h=new StringBuilder(P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+t5);this.Text=h.ToString();
+            P.Width=(int)(mi.Width*2.0);P.Height=(int)(mi.Height*2.0);this.Text=P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+t5;
            }
          if(e.Control&&e.KeyCode==Keys.D6&&mi!=null)
            {
-            P.Width=(int)(mi.Width*2.2);P.Height=(int)(mi.Height*2.2);h=new StringBuilder(P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+t6);this.Text=h.ToString();
+            P.Width=(int)(mi.Width*2.2);P.Height=(int)(mi.Height*2.2);this.Text=P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+t6;
            }
          if(e.Control&&e.KeyCode==Keys.D7&&mi!=null)
            {
-            P.Width=(int)(mi.Width*2.4);P.Height=(int)(mi.Height*2.4);h=new StringBuilder(P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+t7);this.Text=h.ToString();
+            P.Width=(int)(mi.Width*2.4);P.Height=(int)(mi.Height*2.4);this.Text=P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+t7;
            }
          if(e.Control&&e.KeyCode==Keys.D8&&mi!=null)
            {
-            P.Width=(int)(mi.Width*2.6);P.Height=(int)(mi.Height*2.6);h=new StringBuilder(P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+t8);this.Text=h.ToString();
+            P.Width=(int)(mi.Width*2.6);P.Height=(int)(mi.Height*2.6);this.Text=P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+t8;
            }
          if(e.Control&&e.KeyCode==Keys.D9&&mi!=null)
            {
-            P.Width=(int)(mi.Width*2.8);P.Height=(int)(mi.Height*2.8);h=new StringBuilder(P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+t9);this.Text=h.ToString();
+            P.Width=(int)(mi.Width*2.8);P.Height=(int)(mi.Height*2.8);this.Text=P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+t9;
            }
          if(e.Control&&e.KeyCode==Keys.D0&&mi!=null)
            {
-            P.Width=(int)(mi.Width*3.0);P.Height=(int)(mi.Height*3.0);h=new StringBuilder(P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+t0);this.Text=h.ToString();
+            P.Width=(int)(mi.Width*3.0);P.Height=(int)(mi.Height*3.0);this.Text=P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+t0;
            }
          if(e.Control&&e.KeyCode==Keys.OemMinus&&mi!=null)
            {
-            P.Width=(int)(mi.Width*3.2);P.Height=(int)(mi.Height*3.2);h=new StringBuilder(P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+t11);this.Text=h.ToString();
+            P.Width=(int)(mi.Width*3.2);P.Height=(int)(mi.Height*3.2);this.Text=P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+t11;
            }
          if(e.Control&&e.KeyCode==Keys.Oemplus&&mi!=null)
            {
-            P.Width=(int)(mi.Width*3.4);P.Height=(int)(mi.Height*3.4);h=new StringBuilder(P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+t12);this.Text=h.ToString();
+            P.Width=(int)(mi.Width*3.4);P.Height=(int)(mi.Height*3.4);this.Text=P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+t12;
            }
          if(e.Control&&e.KeyCode==Keys.OemOpenBrackets&&mi!=null)
            {
-            P.Width=(int)(mi.Width*3.6);P.Height=(int)(mi.Height*3.6);h=new StringBuilder(P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+t13);this.Text=h.ToString();
+            P.Width=(int)(mi.Width*3.6);P.Height=(int)(mi.Height*3.6);this.Text=P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+t13;
            }
          if(e.Control&&e.KeyCode==Keys.OemCloseBrackets&&mi!=null)
            {
-            P.Width=(int)(mi.Width*3.8);P.Height=(int)(mi.Height*3.8);h=new StringBuilder(P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+t14);this.Text=h.ToString();
+            P.Width=(int)(mi.Width*3.8);P.Height=(int)(mi.Height*3.8);this.Text=P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+t14;
            }
          if(e.Control&&e.KeyCode==Keys.OemPipe&&mi!=null)
            {
-            P.Width=(int)(mi.Width*4.0);P.Height=(int)(mi.Height*4.0);h=new StringBuilder(P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+t15);this.Text=h.ToString();
+            P.Width=(int)(mi.Width*4.0);P.Height=(int)(mi.Height*4.0);this.Text=P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+t15;
            }
          if(e.Alt&&e.KeyCode==Keys.D1&&mi!=null)
            {
-            P.Width=(int)(mi.Width*0.1);P.Height=(int)(mi.Height*0.1);h=new StringBuilder(P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+s1);this.Text=h.ToString();
+            P.Width=(int)(mi.Width*0.1);P.Height=(int)(mi.Height*0.1);this.Text=P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+s1;
            }
          if(e.Alt&&e.KeyCode==Keys.D2&&mi!=null)
            {
-            P.Width=(int)(mi.Width*0.2);P.Height=(int)(mi.Height*0.2);h=new StringBuilder(P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+s2);this.Text=h.ToString();
+            P.Width=(int)(mi.Width*0.2);P.Height=(int)(mi.Height*0.2);this.Text=P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+s2;
            }
          if(e.Alt&&e.KeyCode==Keys.D3&&mi!=null)
            {
-            P.Width=(int)(mi.Width*0.3);P.Height=(int)(mi.Height*0.3);h=new StringBuilder(P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+s3);this.Text=h.ToString();
+            P.Width=(int)(mi.Width*0.3);P.Height=(int)(mi.Height*0.3);this.Text=P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+s3;
            }
          if(e.Alt&&e.KeyCode==Keys.D4&&mi!=null)
            {
-            P.Width=(int)(mi.Width*0.4);P.Height=(int)(mi.Height*0.4);h=new StringBuilder(P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+s4);this.Text=h.ToString();
+            P.Width=(int)(mi.Width*0.4);P.Height=(int)(mi.Height*0.4);this.Text=P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+s4;
            }
          if(e.Alt&&e.KeyCode==Keys.D5&&mi!=null)
            {
-            P.Width=(int)(mi.Width*0.5);P.Height=(int)(mi.Height*0.5);h=new StringBuilder(P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+s5);this.Text=h.ToString();
+            P.Width=(int)(mi.Width*0.5);P.Height=(int)(mi.Height*0.5);this.Text=P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+s5;
            }
          if(e.Alt&&e.KeyCode==Keys.D6&&mi!=null)
            {
-            P.Width=(int)(mi.Width*0.6);P.Height=(int)(mi.Height*0.6);h=new StringBuilder(P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+s6);this.Text=h.ToString();
+            P.Width=(int)(mi.Width*0.6);P.Height=(int)(mi.Height*0.6);this.Text=P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+s6;
            }
          if(e.Alt&&e.KeyCode==Keys.D7&&mi!=null)
            {
-            P.Width=(int)(mi.Width*0.7);P.Height=(int)(mi.Height*0.7);h=new StringBuilder(P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+s7);this.Text=h.ToString();
+            P.Width=(int)(mi.Width*0.7);P.Height=(int)(mi.Height*0.7);this.Text=P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+s7;
            }
          if(e.Alt&&e.KeyCode==Keys.D8&&mi!=null)
            {
-            P.Width=(int)(mi.Width*0.8);P.Height=(int)(mi.Height*0.8);h=new StringBuilder(P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+s8);this.Text=h.ToString();
+            P.Width=(int)(mi.Width*0.8);P.Height=(int)(mi.Height*0.8);this.Text=P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+s8;
            }
          if(e.Alt&&e.KeyCode==Keys.D9&&mi!=null)
            {
-            P.Width=(int)(mi.Width*0.9);P.Height=(int)(mi.Height*0.9);h=new StringBuilder(P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+s9);this.Text=h.ToString();
+            P.Width=(int)(mi.Width*0.9);P.Height=(int)(mi.Height*0.9);this.Text=P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+s9;
            }
          if(e.Control&&e.KeyCode==Keys.Prior&&mi!=null&&P.Width<mi.Width*4)
            {
-            P.Width=(int)(P.Width*1.04);P.Height=(int)(P.Height*1.04);k=(double)P.Width/mi.Width;h=new StringBuilder(P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+k.ToString(System.Globalization.CultureInfo.InvariantCulture));this.Text=h.ToString();
+            P.Width=(int)(P.Width*1.04);P.Height=(int)(P.Height*1.04);k=(double)P.Width/mi.Width;this.Text=P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+k.ToString(System.Globalization.CultureInfo.InvariantCulture);
            }
          if(e.Control&&e.KeyCode==Keys.Next&&mi!=null&&P.Width>=mi.Width*0.1&&P.Height>=mi.Height*0.1)
            {
-            P.Width=(int)(P.Width*0.998);P.Height=(int)(P.Height*0.998);k=(double)P.Width/mi.Width;h=new StringBuilder(P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+k.ToString(System.Globalization.CultureInfo.InvariantCulture));this.Text=h.ToString();
+            P.Width=(int)(P.Width*0.998);P.Height=(int)(P.Height*0.998);k=(double)P.Width/mi.Width;this.Text=P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+k.ToString(System.Globalization.CultureInfo.InvariantCulture);
            }
          if(e.Alt&&e.KeyCode==Keys.Prior&&mi!=null&&P.Width<mi.Width*4)
            {
-            P.Width=(int)(P.Width*1.06);P.Height=(int)(P.Height*1.06);k=(double)P.Width/mi.Width;h=new StringBuilder(P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+k.ToString(System.Globalization.CultureInfo.InvariantCulture));this.Text=h.ToString();
+            P.Width=(int)(P.Width*1.06);P.Height=(int)(P.Height*1.06);k=(double)P.Width/mi.Width;this.Text=P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+k.ToString(System.Globalization.CultureInfo.InvariantCulture);
            }
          if(e.Alt&&e.KeyCode==Keys.Next&&mi!=null&&P.Width>=mi.Width*0.1&&P.Height>=mi.Height*0.1)
            {
-            P.Width=(int)(P.Width*0.99);P.Height=(int)(P.Height*0.99);k=(double)P.Width/mi.Width;h=new StringBuilder(P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+k.ToString(System.Globalization.CultureInfo.InvariantCulture));this.Text=h.ToString();
+            P.Width=(int)(P.Width*0.99);P.Height=(int)(P.Height*0.99);k=(double)P.Width/mi.Width;this.Text=P.Width.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+P.Height.ToString(System.Globalization.CultureInfo.InvariantCulture)+sp+k.ToString(System.Globalization.CultureInfo.InvariantCulture);
            }
          if(e.Control&&e.KeyCode==Keys.S&&mi!=null)
            {
