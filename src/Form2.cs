@@ -40,7 +40,7 @@ namespace CEImage
         /// KeyPreview lets the form's own KeyDown see keystrokes first, and TopMost keeps the frame
         /// above other windows. TransparencyKey equals SystemColors.Control, the default BackColor,
         /// so the empty client area shows through and only the frame and title bar remain. The
-        /// manual start position (200,140) matches the X and Y in s.
+        /// manual start position (200,140) matches the X and Y in startTitle.
         /// </summary>
         private void InitializeComponent()
         {
@@ -80,13 +80,13 @@ namespace CEImage
         /// Tail used by Alt+` in place of reading Location, since that branch has just set the
         /// position to (0,0); it already begins with the separator.
         /// </summary>
-        private string zz = ("  0  0");
+        private string originTail = ("  0  0");
         
         /// <summary>
         /// Starting title shown by Load: a fixed string in the width, height, X, Y layout that the
         /// key handler builds.
         /// </summary>
-        private string s = ("240  120  200  140");
+        private string startTitle = ("240  120  200  140");
 
         public Form2()
         {
@@ -99,7 +99,7 @@ namespace CEImage
         /// </summary>
         private void Form2_Load(object sender, EventArgs e)
         {
-            this.Text = s;
+            this.Text = startTitle;
         }
         
         /// <summary>
@@ -181,8 +181,6 @@ namespace CEImage
             // 4 too.
             if (e.Alt && e.KeyCode == Keys.Left)
             {
-                // This local s hides the title field s inside this block; the field keeps its
-                // value.
                 Size s = this.Size;
                 s.Width = s.Width - 4;
                 this.Size = s;
@@ -202,9 +200,9 @@ namespace CEImage
             {
                 this.Top = 0;
                 this.Left = 0;
-                // Uses zz instead of Location because the position was just set to (0,0), giving
+                // Uses originTail, not Location, because the position was just set to (0,0), giving
                 // for example "240  120  0  0".
-                h = new StringBuilder((Size.Width - 7).ToString(CultureInfo.InvariantCulture) + sp + (Height - 30).ToString(CultureInfo.InvariantCulture) + zz );
+                h = new StringBuilder((Size.Width - 7).ToString(CultureInfo.InvariantCulture) + sp + (Height - 30).ToString(CultureInfo.InvariantCulture) + originTail );
                 this.Text = h.ToString();
             }
             // Ctrl+` is the smallest preset, 247x150, shown as 240 by 120; each following key up
